@@ -1,5 +1,6 @@
 using System;
 using System.Windows.Forms;
+using SyreVan.Deployment.Client.Localisation;
 using SyreVan.Deployment.Client.Model;
 using SyreVan.Deployment.Client.Model.Process;
 using SyreVan.Deployment.Model.Utils;
