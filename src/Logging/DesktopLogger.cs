@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 
 namespace SyreVan.Logging
@@ -25,7 +26,7 @@ namespace SyreVan.Logging
             lock (_lock)
             {
                 Directory.CreateDirectory(Path.GetDirectoryName(LogFile));
-                File.AppendAllText(LogFile, $"{DateTime.Now:yyyy-MM-dd HH:mm:ss.fff} {level} {message}{Environment.NewLine}");
+                File.AppendAllText(LogFile, DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss.fff", CultureInfo.InvariantCulture) + $" {level} {message}{Environment.NewLine}");
             }
         }
     }

@@ -284,8 +284,8 @@ namespace SyreVan.Deployment.Client.Model
 
         /// <summary>
         /// Install-like modes offer every option (checked when Default); Update offers the options
-        /// whose modules are installed with another version (checked); Uninstall the options whose
-        /// modules are installed (unchecked).
+        /// whose modules are installed with another version (checked); Uninstall the visible options
+        /// whose modules are installed (unchecked).
         /// </summary>
         private CheckableOptions CreateOptions()
         {
@@ -300,7 +300,7 @@ namespace SyreVan.Deployment.Client.Model
                 foreach (var option in optionSet.Options)
                 {
                     var modules = ModulesHelper.GetReferencedModules(option.ModuleReferences, source).ToList();
-                    var offered = Settings.DeploymentMode == DeploymentMode.Uninstall ? modules.Any(m => installed.Any(i => i.Id == m.Id))
+                    var offered = Settings.DeploymentMode == DeploymentMode.Uninstall ? option.IsVisible && modules.Any(m => installed.Any(i => i.Id == m.Id))
                                 : IsUpdateOrUninstall ? modules.Any(m => installed.Any(i => i.Id == m.Id && i.Version != m.Version))
                                 : true;
                     if (offered)
