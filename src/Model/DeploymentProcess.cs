@@ -230,6 +230,7 @@ namespace SyreVan.Deployment.Client.Model
 
         private void Fail(string message)
         {
+            Logger.Instance.Error(message);
             Errors.Add(new DeploymentError(message, true));
             SetState(State.Finished);
         }

@@ -19,7 +19,7 @@ namespace SyreVan.Deployment.Client.Model.Components.Installers
             {
                 process.WaitForExit();
                 if (process.ExitCode != 0)
-                    throw new Exception($"{command.FileName} {command.Arguments} ended with exit code {process.ExitCode}.");
+                    throw new Exception($"{(command.FileName + " " + command.Arguments).Trim()} ended with exit code {process.ExitCode}.");
             }
         }
     }
