@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using Microsoft.Win32;
 using SyreVan.Deployment.Client.Model.Components;
 using SyreVan.Deployment.Client.Model.Components.Installers;
 using SyreVan.Deployment.Model;
@@ -41,6 +42,17 @@ namespace SyreVan.Deployment.Client.Tests
                         program.Kill();
                 }
             }
+        }
+
+        [Fact]
+        public void StartingBlanksTheRunOnceValue()
+        {
+            const string runOnce = @"SOFTWARE\Microsoft\Windows\CurrentVersion\RunOnce";
+            using (var key = Registry.CurrentUser.CreateSubKey(runOnce))
+                key.SetValue("SensoryInstaller", "installer.exe");
+            typeof(Program).GetMethod("CancelWindowsStartupRun", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).Invoke(null, null);
+            using (var key = Registry.CurrentUser.OpenSubKey(runOnce))
+                Assert.Equal("", key.GetValue("SensoryInstaller"));
         }
 
         static Module M(string id, long size, params Module[] nested) =>
