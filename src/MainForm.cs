@@ -95,7 +95,11 @@ namespace SyreVan.Deployment.Client
             if (e.CloseReason == CloseReason.UserClosing && _deploymentProcess.State == State.Finished)
             {
                 e.Cancel = true;
-                ContinueButtonClick(sender, e);
+                // While a worker run (such as that Finish) is still going, the close is dropped.
+                if (_backgroundWorker == null)
+                {
+                    ContinueButtonClick(sender, e);
+                }
             }
 
             // Application.Exit is not intercepted, so the restart path can close the form. Any
@@ -385,6 +389,14 @@ namespace SyreVan.Deployment.Client
         private void BackgroundWorkerCompleted(object sender, System.ComponentModel.RunWorkerCompletedEventArgs e)
         {
             Logger.Instance.Info("BackgroundWorkerCompleted()");
+            // A step that threw past the process's own handling is logged and recorded as a
+            // critical error, so the title reports the failure.
+            if (e.Error != null)
+            {
+                Logger.Instance.Error(e.Error.ToString());
+                _deploymentProcess.Errors.Add(new DeploymentError(e.Error.Message, true));
+                UpdateStatusLabel();
+            }
             // Unhooking the handlers and clearing the field lets the next Continue or Back create
             // a fresh worker without tripping the guard there. The worker's presence also gates
             // both buttons, so the controls are refreshed only after it is cleared.

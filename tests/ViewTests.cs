@@ -36,6 +36,39 @@ namespace SyreVan.Deployment.Client.Tests
         }
 
         [Fact]
+        public void ClosingTheWindowWhileFinishRunsLetsThatFinishEndTheRun()
+        {
+            using (var t = new TestServer())
+            {
+                t.Start("Install", "/restart");
+                using (var form = new MainForm())
+                {
+                    form.Show();
+                    var dp = Field<DeploymentProcess>(form, "_deploymentProcess");
+                    void PumpUntil(State state)
+                    {
+                        for (var until = DateTime.Now.AddSeconds(20); (dp.State != state || Field<object>(form, "_backgroundWorker") != null) && DateTime.Now < until; Thread.Sleep(20))
+                            Application.DoEvents();
+                        Assert.Equal(state, dp.State);
+                    }
+                    var click = typeof(MainForm).GetMethod("ContinueButtonClick", BindingFlags.NonPublic | BindingFlags.Instance);
+                    PumpUntil(State.Options);
+                    click.Invoke(form, new object[] { form, EventArgs.Empty });
+                    PumpUntil(State.Finished);
+                    // The process's lock holds the Finish run before its step, so the close comes while it runs.
+                    lock (Field<object>(dp, "_lock"))
+                    {
+                        click.Invoke(form, new object[] { form, EventArgs.Empty });
+                        form.Close();
+                        Assert.Equal(State.Finished, dp.State);
+                    }
+                    PumpUntil(State.Restarting);
+                    Assert.Empty(dp.Errors);
+                }
+            }
+        }
+
+        [Fact]
         public void TheAcrobatPanelIsHiddenWhenPdfIsAssociated()
         {
             using (var t = new TestServer())
