@@ -333,10 +333,10 @@ namespace SyreVan.Deployment.Client
         {
             // The taskbar shows paused while any message box is open and no progress while the bar
             // is hidden.
-            TaskbarManager.SetProgressState(ProgressBar.Visible
-                                                ? TranslatedMessageBox.Instances.Any() ? TaskbarProgressBarStatus.Paused : TaskbarProgressBarStatus.Normal
-                                                : TaskbarProgressBarStatus.NoProgress,
-                                            Handle);
+            TaskbarManager.Instance.SetProgressState(ProgressBar.Visible
+                                                         ? TranslatedMessageBox.Instances.Any() ? TaskbarProgressBarState.Paused : TaskbarProgressBarState.Normal
+                                                         : TaskbarProgressBarState.NoProgress,
+                                                     Handle);
         }
 
         /// <summary>
@@ -410,7 +410,7 @@ namespace SyreVan.Deployment.Client
         private void SetProgress(int value)
         {
             ProgressBar.Value = value;
-            TaskbarManager.SetProgressValue(value, ProgressBar.Maximum, Handle);
+            TaskbarManager.Instance.SetProgressValue(value, ProgressBar.Maximum, Handle);
         }
 
         private void UpdateBackButton()

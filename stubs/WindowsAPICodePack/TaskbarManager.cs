@@ -4,7 +4,7 @@ using System;
 
 namespace Microsoft.WindowsAPICodePack.Taskbar
 {
-	public enum TaskbarProgressBarStatus
+	public enum TaskbarProgressBarState
 	{
 		NoProgress,
 		Indeterminate,
@@ -13,14 +13,16 @@ namespace Microsoft.WindowsAPICodePack.Taskbar
 		Paused
 	}
 
-	public static class TaskbarManager
+	public class TaskbarManager
 	{
-		public static void SetProgressState(TaskbarProgressBarStatus state, IntPtr windowHandle)
+		public static TaskbarManager Instance { get; } = new TaskbarManager();
+
+		public void SetProgressState(TaskbarProgressBarState state, IntPtr windowHandle)
 		{
 			Console.Error.WriteLine("Taskbar: SetProgressState(" + state + ")");
 		}
 
-		public static void SetProgressValue(int currentValue, int maximumValue, IntPtr windowHandle)
+		public void SetProgressValue(int currentValue, int maximumValue, IntPtr windowHandle)
 		{
 			Console.Error.WriteLine("Taskbar: SetProgressValue(" + currentValue + "/" + maximumValue + ")");
 		}
