@@ -36,7 +36,7 @@ namespace SyreVan.Deployment.Client.Views
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Inherit;
             this.Controls.Add(this.UpdateLabel);
-            this.Name = "StartView";
+            this.Name = "DeployView";
             this.Size = new System.Drawing.Size(525, 244);
             this.ResumeLayout(false);
         }

@@ -15,11 +15,11 @@ namespace SyreVan.Deployment.Client.Views
         {
             InitializeComponent();
 
-            var selectedModuleIds = new HashSet<string>(dp.InstalledModules.GetModulesRecursive().Select(m=>m.Id));
+            var installedModuleIds = new HashSet<string>(dp.InstalledModules.GetModulesRecursive().Select(m=>m.Id));
             var selectedReferences = dp.Options.SelectedOptions.SelectMany(o => o.Option.ModuleReferences);
             // The modules behind every selected option are sized against the source inventory,
             // together with the IDs of installed modules (nested ones included).
-            var deltaSize = ModulesHelper.CalculateSizeEstimate(selectedReferences, dp.SourceInventory.Modules, selectedModuleIds);
+            var deltaSize = ModulesHelper.CalculateSizeEstimate(selectedReferences, dp.SourceInventory.Modules, installedModuleIds);
             UpdateLabel.Text = string.Format(StringTranslator.T("The selected software ({0}) is ready to install.", "Lorladex Installer"), Md5Helper.ToSize(deltaSize)) +
                  Environment.NewLine +
                  Environment.NewLine +
