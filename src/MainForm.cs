@@ -133,7 +133,6 @@ namespace SyreVan.Deployment.Client
                             return;
                         }
 
-                        string message;
                         var host = e.Address;
                         try
                         {
@@ -153,7 +152,7 @@ namespace SyreVan.Deployment.Client
                         {
                             host = "syrevan.com";
                         }
-                        message = string.Format(StringTranslator.T("Could not connect to {0}."), host);
+                        var message = string.Format(StringTranslator.T("Could not connect to {0}."), host);
                         message += Environment.NewLine + Environment.NewLine;
                         message += authEx
                                        ? StringTranslator.T("The current internet connection (proxy) may be affecting HTTPS access.  Contact your IT department for help, or try a different internet connection.")
